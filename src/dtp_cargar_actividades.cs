@@ -1,0 +1,266 @@
+using System;
+using System.Data;
+using System.Threading;
+using System.Drawing.Imaging;
+using System.Web;
+using System.Xml.Serialization;
+using GeneXus.Application;
+using GeneXus.Data;
+using GeneXus.Data.NTier;
+using GeneXus.Data.NTier.ADO;
+using GeneXus.Utils;
+using GeneXus.Procedure;
+using GeneXus.Web;
+using GeneXus.Http;
+using GeneXus.Security;
+namespace GeneXus.Programs
+{
+	public class dtp_cargar_actividades : GXProcedure
+	{
+		public dtp_cargar_actividades( )
+		{
+			context = new GeneXus.Application.GxContext( );
+			DataStoreUtil.LoadDataStores( context);
+			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
+			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			IsMain = true;
+			context.SetDefaultTheme("TemaAdminLTE");
+		}
+
+		public dtp_cargar_actividades( IGxContext context )
+		{
+			this.context = context;
+			IsMain = false;
+			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
+			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+		}
+
+		public void release( )
+		{
+		}
+
+		public void execute( DateTime aP0_dateFrom ,
+							 DateTime aP1_dateTo ,
+							 out SdtSchedulerEvents aP2_Gxm2schedulerevents )
+		{
+			this.AV5dateFrom = aP0_dateFrom;
+			this.AV6dateTo = aP1_dateTo;
+			this.Gxm2schedulerevents = new SdtSchedulerEvents(context) ;
+			initialize();
+			executePrivate();
+			aP2_Gxm2schedulerevents=this.Gxm2schedulerevents;
+		}
+
+		public SdtSchedulerEvents executeUdp( DateTime aP0_dateFrom ,
+											  DateTime aP1_dateTo )
+		{
+			execute(aP0_dateFrom, aP1_dateTo, out aP2_Gxm2schedulerevents);
+			return Gxm2schedulerevents ;
+		}
+
+		public void executeSubmit( DateTime aP0_dateFrom ,
+								   DateTime aP1_dateTo ,
+								   out SdtSchedulerEvents aP2_Gxm2schedulerevents )
+		{
+			dtp_cargar_actividades objdtp_cargar_actividades;
+			objdtp_cargar_actividades = new dtp_cargar_actividades();
+			objdtp_cargar_actividades.AV5dateFrom = aP0_dateFrom;
+			objdtp_cargar_actividades.AV6dateTo = aP1_dateTo;
+			objdtp_cargar_actividades.Gxm2schedulerevents = new SdtSchedulerEvents(context) ;
+			objdtp_cargar_actividades.context.SetSubmitInitialConfig(context);
+			objdtp_cargar_actividades.initialize();
+			ThreadPool.QueueUserWorkItem( PropagateCulture(new WaitCallback( executePrivateCatch )),objdtp_cargar_actividades);
+			aP2_Gxm2schedulerevents=this.Gxm2schedulerevents;
+		}
+
+		void executePrivateCatch( object stateInfo )
+		{
+			try
+			{
+				((dtp_cargar_actividades)stateInfo).executePrivate();
+			}
+			catch ( Exception e )
+			{
+				GXUtil.SaveToEventLog("Design", e);
+				throw e;
+			}
+		}
+
+		void executePrivate( )
+		{
+			/* Using cursor P00062 */
+			pr_default.execute(0, new Object[] {AV5dateFrom, AV6dateTo});
+			while ( (pr_default.getStatus(0) != 101) )
+			{
+				A1CActCod = P00062_A1CActCod[0];
+				A37ActUseCod = P00062_A37ActUseCod[0];
+				A38ActFch = P00062_A38ActFch[0];
+				A163ActEventId = P00062_A163ActEventId[0];
+				n163ActEventId = P00062_n163ActEventId[0];
+				A33ActNro = P00062_A33ActNro[0];
+				A162ActDes = P00062_A162ActDes[0];
+				A215CActDes = P00062_A215CActDes[0];
+				n215CActDes = P00062_n215CActDes[0];
+				A40ActHorFin = P00062_A40ActHorFin[0];
+				A39ActHorIni = P00062_A39ActHorIni[0];
+				A215CActDes = P00062_A215CActDes[0];
+				n215CActDes = P00062_n215CActDes[0];
+				if ( StringUtil.StrCmp(A37ActUseCod, AV7WEBSESSION.Get("SES_CODIGO_USUARIO")) == 0 )
+				{
+					Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
+					Gxm2schedulerevents.gxTpr_Items.Add(Gxm1schedulerevents_items, 0);
+					Gxm1schedulerevents_items.gxTpr_Id = A163ActEventId;
+					Gxm1schedulerevents_items.gxTpr_Name = "ACT. NRO:"+StringUtil.Trim( StringUtil.Str( A33ActNro, 8, 0));
+					Gxm1schedulerevents_items.gxTpr_Notes = "Tarea: "+A215CActDes+"<BR><BR><BR> Actividad: "+StringUtil.Trim( A162ActDes);
+					Gxm1schedulerevents_items.gxTpr_Link = "";
+					Gxm1schedulerevents_items.gxTpr_Color = "#3c763d";
+					Gxm1schedulerevents_items.gxTpr_Backgroundcolor = "#dff0d8";
+					Gxm1schedulerevents_items.gxTpr_Starttime = context.localUtil.YMDHMSToT( (short)(DateTimeUtil.Year( A38ActFch)), (short)(DateTimeUtil.Month( A38ActFch)), (short)(DateTimeUtil.Day( A38ActFch)), (short)(DateTimeUtil.Hour( A39ActHorIni)), (short)(DateTimeUtil.Minute( A39ActHorIni)), (short)(DateTimeUtil.Second( A39ActHorIni)));
+					Gxm1schedulerevents_items.gxTpr_Endtime = context.localUtil.YMDHMSToT( (short)(DateTimeUtil.Year( A38ActFch)), (short)(DateTimeUtil.Month( A38ActFch)), (short)(DateTimeUtil.Day( A38ActFch)), (short)(DateTimeUtil.Hour( A40ActHorFin)), (short)(DateTimeUtil.Minute( A40ActHorFin)), (short)(DateTimeUtil.Second( A40ActHorFin)));
+					Gxm1schedulerevents_items.gxTpr_Additionalinformation = "";
+				}
+				pr_default.readNext(0);
+			}
+			pr_default.close(0);
+			cleanup();
+		}
+
+		public override void cleanup( )
+		{
+			CloseOpenCursors();
+			if ( IsMain )
+			{
+				context.CloseConnections();
+			}
+			exitApplication();
+		}
+
+		protected void CloseOpenCursors( )
+		{
+		}
+
+		public override void initialize( )
+		{
+			scmdbuf = "";
+			P00062_A1CActCod = new string[] {""} ;
+			P00062_A37ActUseCod = new string[] {""} ;
+			P00062_A38ActFch = new DateTime[] {DateTime.MinValue} ;
+			P00062_A163ActEventId = new string[] {""} ;
+			P00062_n163ActEventId = new bool[] {false} ;
+			P00062_A33ActNro = new int[1] ;
+			P00062_A162ActDes = new string[] {""} ;
+			P00062_A215CActDes = new string[] {""} ;
+			P00062_n215CActDes = new bool[] {false} ;
+			P00062_A40ActHorFin = new DateTime[] {DateTime.MinValue} ;
+			P00062_A39ActHorIni = new DateTime[] {DateTime.MinValue} ;
+			A1CActCod = "";
+			A37ActUseCod = "";
+			A38ActFch = DateTime.MinValue;
+			A163ActEventId = "";
+			A162ActDes = "";
+			A215CActDes = "";
+			A40ActHorFin = (DateTime)(DateTime.MinValue);
+			A39ActHorIni = (DateTime)(DateTime.MinValue);
+			AV7WEBSESSION = context.GetSession();
+			Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
+			pr_default = new DataStoreProvider(context, new dtp_cargar_actividades__default(),
+				new Object[][] {
+					new Object[] {
+					P00062_A1CActCod, P00062_A37ActUseCod, P00062_A38ActFch, P00062_A163ActEventId, P00062_n163ActEventId, P00062_A33ActNro, P00062_A162ActDes, P00062_A215CActDes, P00062_n215CActDes, P00062_A40ActHorFin,
+					P00062_A39ActHorIni
+					}
+				}
+			);
+			context.Gx_err = 0;
+		}
+
+		private int A33ActNro ;
+		private string scmdbuf ;
+		private string A1CActCod ;
+		private DateTime A40ActHorFin ;
+		private DateTime A39ActHorIni ;
+		private DateTime AV5dateFrom ;
+		private DateTime AV6dateTo ;
+		private DateTime A38ActFch ;
+		private bool n163ActEventId ;
+		private bool n215CActDes ;
+		private string A37ActUseCod ;
+		private string A163ActEventId ;
+		private string A162ActDes ;
+		private string A215CActDes ;
+		private IGxSession AV7WEBSESSION ;
+		private IGxDataStore dsAFPrivado ;
+		private IGxDataStore dsDefault ;
+		private IDataStoreProvider pr_default ;
+		private string[] P00062_A1CActCod ;
+		private string[] P00062_A37ActUseCod ;
+		private DateTime[] P00062_A38ActFch ;
+		private string[] P00062_A163ActEventId ;
+		private bool[] P00062_n163ActEventId ;
+		private int[] P00062_A33ActNro ;
+		private string[] P00062_A162ActDes ;
+		private string[] P00062_A215CActDes ;
+		private bool[] P00062_n215CActDes ;
+		private DateTime[] P00062_A40ActHorFin ;
+		private DateTime[] P00062_A39ActHorIni ;
+		private SdtSchedulerEvents aP2_Gxm2schedulerevents ;
+		private SdtSchedulerEvents Gxm2schedulerevents ;
+		private SdtSchedulerEvents_event Gxm1schedulerevents_items ;
+	}
+
+	public class dtp_cargar_actividades__default : DataStoreHelperBase, IDataStoreHelper
+	{
+		private static CursorDef[] def;
+		private void cursorDefinitions( )
+		{
+			if ( def == null )
+			 {
+				 Object[] prmP00062;
+				 prmP00062 = new Object[] {
+				new Object[] {"@AV5dateFrom",SqlDbType.DateTime,8,0} ,
+				new Object[] {"@AV6dateTo",SqlDbType.DateTime,8,0}
+				} ;
+				def= new CursorDef[] {
+					new CursorDef("P00062", "SELECT T1.[CActCod], T1.[UseCod], T1.[ActFch], T1.[ActEventId], T1.[ActNro], T1.[ActDes], T2.[CActDes], T1.[ActHorFin], T1.[ActHorIni] FROM ([ACTACTI10] T1 INNER JOIN [ACMACTI10] T2 ON T2.[CActCod] = T1.[CActCod]) WHERE (T1.[ActFch] >= @AV5dateFrom) AND (T1.[ActFch] <= @AV6dateTo) ORDER BY T1.[UseCod], T1.[ActFch], T1.[ActHorIni], T1.[ActHorFin] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00062,100, GxCacheFrequency.OFF ,false,false )
+				};
+			 }
+		}
+
+		public void getResults( int cursor ,
+								IFieldGetter rslt ,
+								Object[] buf )
+		{
+			switch ( cursor )
+			{
+					case 0 :
+					((string[]) buf[0])[0] = rslt.getString(1, 16);
+					((string[]) buf[1])[0] = rslt.getVarchar(2);
+					((DateTime[]) buf[2])[0] = rslt.getGXDate(3);
+					((string[]) buf[3])[0] = rslt.getVarchar(4);
+					((bool[]) buf[4])[0] = rslt.wasNull(4);
+					((int[]) buf[5])[0] = rslt.getInt(5);
+					((string[]) buf[6])[0] = rslt.getVarchar(6);
+					((string[]) buf[7])[0] = rslt.getVarchar(7);
+					((bool[]) buf[8])[0] = rslt.wasNull(7);
+					((DateTime[]) buf[9])[0] = rslt.getGXDateTime(8);
+					((DateTime[]) buf[10])[0] = rslt.getGXDateTime(9);
+					return;
+			}
+		}
+
+		public void setParameters( int cursor ,
+								   IFieldSetter stmt ,
+								   Object[] parms )
+		{
+			switch ( cursor )
+			{
+					case 0 :
+					stmt.SetParameter(1, (DateTime)parms[0]);
+					stmt.SetParameter(2, (DateTime)parms[1]);
+					return;
+			}
+		}
+
+	}
+
+}
