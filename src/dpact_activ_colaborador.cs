@@ -256,6 +256,12 @@ namespace GeneXus.Programs
 			 }
 		}
 
+		public CursorDef[] getCursors( )
+		{
+			cursorDefinitions();
+			return def;
+		}
+
 		public void getResults( int cursor ,
 								IFieldGetter rslt ,
 								Object[] buf )

@@ -8,7 +8,7 @@
  * executePrivate, because the buffers, the session and the provider all come from it.
  */
 using System;
-
+using System.Data;
 using System.Threading;
 using GeneXus.Application;
 using GeneXus.Data;
@@ -323,6 +323,80 @@ public class dtp_act_cargar_actividades : GXProcedure
    /// Points at the event being filled for the current row; it is replaced for each kept row.
    /// </summary>
    private SdtSchedulerEvents_event Gxm1schedulerevents_items ;
+}
+
+public class dtp_act_cargar_actividades__default : DataStoreHelperBase, IDataStoreHelper
+{
+   private static CursorDef[] def ;
+
+   private void cursorDefinitions( )
+   {
+      if ( def == null )
+      {
+         Object[] prmP00052;
+         prmP00052 = new Object[] {
+         new Object[] {"@AV18Udparg3",SqlDbType.BigInt,10,0} ,
+         new Object[] {"@AV12dateFrom",SqlDbType.DateTime,8,0} ,
+         new Object[] {"@AV13dateTo",SqlDbType.DateTime,8,0}
+         };
+         def= new CursorDef[] {
+             new CursorDef("P00052", "SELECT T2.[TARE_EST_REG], T1.[TARE_ACT_EST_REG], T1.[TARE_ACT_USUARIO], T1.[TARE_ACT_HRA_FIN], T1.[TARE_ACT_HRA_INI], T1.[TARE_ACT_DESCRIPCION], T2.[TARE_DESCRIPCION], T1.[TABL_ID], T1.[TARE_ACT_EVENTID], T3.[TABL_COLOR], T1.[TARE_ACT_ID], T1.[TARE_ID] FROM (([TMTAREAS30] T1 INNER JOIN [TMTAREAS20] T2 ON T2.[TABL_ID] = T1.[TABL_ID] AND T2.[TARE_ID] = T1.[TARE_ID]) INNER JOIN [TMTAREAS10] T3 ON T3.[TABL_ID] = T1.[TABL_ID]) WHERE (T1.[TABL_ID] = @AV18Udparg3) AND (T1.[TARE_ACT_HRA_INI] >= @AV12dateFrom) AND (T1.[TARE_ACT_HRA_INI] <= @AV13dateTo) ORDER BY T1.[TABL_ID], T1.[TARE_ID], T1.[TARE_ACT_ID] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00052,100, GxCacheFrequency.OFF ,false,false )
+          };
+      }
+   }
+
+   public CursorDef[] getCursors( )
+   {
+      cursorDefinitions();
+      return def;
+   }
+
+   public void getResults( int cursor ,
+                           IFieldGetter rslt ,
+                           Object[] buf )
+   {
+      switch ( cursor )
+      {
+            case 0 :
+               ((string[]) buf[0])[0] = rslt.getVarchar(1);
+               ((bool[]) buf[1])[0] = rslt.wasNull(1);
+               ((string[]) buf[2])[0] = rslt.getVarchar(2);
+               ((bool[]) buf[3])[0] = rslt.wasNull(2);
+               ((string[]) buf[4])[0] = rslt.getVarchar(3);
+               ((bool[]) buf[5])[0] = rslt.wasNull(3);
+               ((DateTime[]) buf[6])[0] = rslt.getGXDateTime(4);
+               ((bool[]) buf[7])[0] = rslt.wasNull(4);
+               ((DateTime[]) buf[8])[0] = rslt.getGXDateTime(5);
+               ((bool[]) buf[9])[0] = rslt.wasNull(5);
+               ((string[]) buf[10])[0] = rslt.getVarchar(6);
+               ((bool[]) buf[11])[0] = rslt.wasNull(6);
+               ((string[]) buf[12])[0] = rslt.getVarchar(7);
+               ((bool[]) buf[13])[0] = rslt.wasNull(7);
+               ((long[]) buf[14])[0] = rslt.getLong(8);
+               ((string[]) buf[15])[0] = rslt.getVarchar(9);
+               ((bool[]) buf[16])[0] = rslt.wasNull(9);
+               ((string[]) buf[17])[0] = rslt.getVarchar(10);
+               ((bool[]) buf[18])[0] = rslt.wasNull(10);
+               ((long[]) buf[19])[0] = rslt.getLong(11);
+               ((long[]) buf[20])[0] = rslt.getLong(12);
+               return;
+      }
+   }
+
+   public void setParameters( int cursor ,
+                              IFieldSetter stmt ,
+                              Object[] parms )
+   {
+      switch ( cursor )
+      {
+            case 0 :
+               stmt.SetParameter(1, (long)parms[0]);
+               stmt.SetParameter(2, (DateTime)parms[1]);
+               stmt.SetParameter(3, (DateTime)parms[2]);
+               return;
+      }
+   }
+
 }
 
 }

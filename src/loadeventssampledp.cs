@@ -194,7 +194,7 @@ namespace GeneXus.Programs
 			A541TABL_COLOR = "";
 			AV8WEBSESSION = context.GetSession();
 			Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
-			pr_default = new DataStoreProvider(context, new loadeventssampledp__default(),
+			pr_default = new DataStoreProvider(context, new dtp_act_cargar_actividades__default(),
 				new Object[][] {
 					new Object[] {
 					P00072_A127TARE_EST_REG, P00072_n127TARE_EST_REG, P00072_A133TARE_ACT_EST_REG, P00072_n133TARE_ACT_EST_REG, P00072_A131TARE_ACT_USUARIO, P00072_n131TARE_ACT_USUARIO, P00072_A134TARE_ACT_HRA_FIN, P00072_n134TARE_ACT_HRA_FIN, P00072_A132TARE_ACT_HRA_INI, P00072_n132TARE_ACT_HRA_INI,

@@ -200,6 +200,12 @@ namespace GeneXus.Programs {
          }
       }
 
+      public CursorDef[] getCursors( )
+      {
+         cursorDefinitions();
+         return def;
+      }
+
       public void getResults( int cursor ,
                               IFieldGetter rslt ,
                               Object[] buf )
@@ -498,6 +504,12 @@ namespace GeneXus.Programs {
          }
       }
 
+      public CursorDef[] getCursors( )
+      {
+         cursorDefinitions();
+         return def;
+      }
+
       public void getResults( int cursor ,
                               IFieldGetter rslt ,
                               Object[] buf )
@@ -623,7 +635,7 @@ namespace GeneXus.Programs {
       private void executePrivate( )
       {
          args = new Object[] {AV2dateFrom, AV3dateTo, AV4SchedulerEvents} ;
-         ClassLoader.Execute("aprc_act_cargar_actividades","GeneXus.Programs","aprc_act_cargar_actividades", new Object[] {context }, "execute", args);
+         ClassLoader.Execute("dtp_act_cargar_actividades","GeneXus.Programs","dtp_act_cargar_actividades", new Object[] {context }, "execute", args);
          if ( ( args != null ) && ( args.Length == 3 ) )
          {
             AV2dateFrom = (DateTime)(args[0]) ;
