@@ -19,6 +19,11 @@ static class Program
       {
          return Usage();
       }
+      // A DATETO without a time stands for that whole day, as the calendar shows it.
+      if ( args[2].Length == formats[0].Length )
+      {
+         to = to.AddDays(1).AddSeconds(-1);
+      }
       IGxContext context = new GxContext();
       DataStoreUtil.LoadDataStores(context);
       for ( int i = 3; i < args.Length; i++ )

@@ -66,6 +66,18 @@ namespace Intranet.Tests
          Assert.Equal(December2.AddDays(2).AddHours(8.5), days.Last().gxTpr_Starttime);
       }
 
+      [Fact]
+      public void ATaskLyingWhollyWithinTheRangeIsShown( )
+      {
+         Insert("ACMACTI10", "T2", "Dentro", "2026-12-03 00:00:00", "2026-12-04 00:00:00", null);
+         Insert("ACMACTI20", "T2", "ana");
+         Session("SES_CODIGO_USUARIO_FIL", "ana");
+
+         GXBaseCollection<SdtSDT_TAREAS_POR_DIA> days = new pract_llenar_sdt_tareas_asignadas(context).executeUdp(December2, December5);
+
+         Assert.Equal(new[] {"AST1ana1", "AST1ana2", "AST2ana1", "AST2ana2"}, days.Select(day => day.gxTpr_Id));
+      }
+
       [Theory]
       [InlineData("", new[] {"ev-7", "AST1ana1", "AST1ana2"})]
       [InlineData("R", new[] {"ev-7"})]
