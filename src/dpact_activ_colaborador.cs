@@ -21,8 +21,8 @@ namespace GeneXus.Programs
 		{
 			context = new GeneXus.Application.GxContext( );
 			DataStoreUtil.LoadDataStores( context);
-			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
-			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			dsAFPrivado = context.GetDataStore("AFPrivado");
+			dsDefault = context.GetDataStore("Default");
 			IsMain = true;
 			context.SetDefaultTheme("TemaAdminLTE");
 		}
@@ -31,8 +31,8 @@ namespace GeneXus.Programs
 		{
 			this.context = context;
 			IsMain = false;
-			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
-			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			dsAFPrivado = context.GetDataStore("AFPrivado");
+			dsDefault = context.GetDataStore("Default");
 		}
 
 		public void release( )
@@ -117,8 +117,8 @@ namespace GeneXus.Programs
 						Gxm1schedulerevents_items.gxTpr_Link = "";
 						Gxm1schedulerevents_items.gxTpr_Color = "#3c763d";
 						Gxm1schedulerevents_items.gxTpr_Backgroundcolor = "#dff0d8";
-						Gxm1schedulerevents_items.gxTpr_Starttime = context.localUtil.YMDHMSToT( (short)(DateTimeUtil.Year( A38ActFch)), (short)(DateTimeUtil.Month( A38ActFch)), (short)(DateTimeUtil.Day( A38ActFch)), (short)(DateTimeUtil.Hour( A39ActHorIni)), (short)(DateTimeUtil.Minute( A39ActHorIni)), (short)(DateTimeUtil.Second( A39ActHorIni)));
-						Gxm1schedulerevents_items.gxTpr_Endtime = context.localUtil.YMDHMSToT( (short)(DateTimeUtil.Year( A38ActFch)), (short)(DateTimeUtil.Month( A38ActFch)), (short)(DateTimeUtil.Day( A38ActFch)), (short)(DateTimeUtil.Hour( A40ActHorFin)), (short)(DateTimeUtil.Minute( A40ActHorFin)), (short)(DateTimeUtil.Second( A40ActHorFin)));
+						Gxm1schedulerevents_items.gxTpr_Starttime = context.localUtil.YMDHMSToT( DateTimeUtil.Year( A38ActFch), DateTimeUtil.Month( A38ActFch), DateTimeUtil.Day( A38ActFch), DateTimeUtil.Hour( A39ActHorIni), DateTimeUtil.Minute( A39ActHorIni), DateTimeUtil.Second( A39ActHorIni));
+						Gxm1schedulerevents_items.gxTpr_Endtime = context.localUtil.YMDHMSToT( DateTimeUtil.Year( A38ActFch), DateTimeUtil.Month( A38ActFch), DateTimeUtil.Day( A38ActFch), DateTimeUtil.Hour( A40ActHorFin), DateTimeUtil.Minute( A40ActHorFin), DateTimeUtil.Second( A40ActHorFin));
 						Gxm1schedulerevents_items.gxTpr_Additionalinformation = "";
 					}
 				}
@@ -131,7 +131,7 @@ namespace GeneXus.Programs
 			AV14GXV1 = GXt_objcol_SdtSDT_TAREAS_POR_DIA1;
 			while ( AV15GXV2 <= AV14GXV1.Count )
 			{
-				AV8SDT_TAREAS_POR_DIA = ((SdtSDT_TAREAS_POR_DIA)AV14GXV1.Item(AV15GXV2));
+				AV8SDT_TAREAS_POR_DIA = AV14GXV1.Item(AV15GXV2);
 				Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
 				Gxm2schedulerevents.gxTpr_Items.Add(Gxm1schedulerevents_items, 0);
 				Gxm1schedulerevents_items.gxTpr_Id = AV8SDT_TAREAS_POR_DIA.gxTpr_Id;
@@ -143,7 +143,7 @@ namespace GeneXus.Programs
 				Gxm1schedulerevents_items.gxTpr_Starttime = AV8SDT_TAREAS_POR_DIA.gxTpr_Starttime;
 				Gxm1schedulerevents_items.gxTpr_Endtime = AV8SDT_TAREAS_POR_DIA.gxTpr_Endtime;
 				Gxm1schedulerevents_items.gxTpr_Additionalinformation = "";
-				AV15GXV2 = (int)(AV15GXV2+1);
+				AV15GXV2 = AV15GXV2+1;
 			}
 			cleanup();
 		}
@@ -182,8 +182,8 @@ namespace GeneXus.Programs
 			A163ActEventId = "";
 			A162ActDes = "";
 			A215CActDes = "";
-			A39ActHorIni = (DateTime)(DateTime.MinValue);
-			A40ActHorFin = (DateTime)(DateTime.MinValue);
+			A39ActHorIni = DateTime.MinValue;
+			A40ActHorFin = DateTime.MinValue;
 			AV7WEBSESSION = context.GetSession();
 			Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
 			AV14GXV1 = new GXBaseCollection<SdtSDT_TAREAS_POR_DIA>( context, "SDT_TAREAS_POR_DIA", "Intranetu8");

@@ -154,11 +154,11 @@ public class dtp_act_cargar_actividades : GXProcedure
          // then fills it with '%' up to 1026 characters. An empty search text gives only '%'
          // characters, so every row passes. A match on either the task text or the activity text
          // is enough.
-         if ( ( StringUtil.Like( A598TARE_DESCRIPCION, StringUtil.PadR( "%" + ((string)AV7WEBSESSION.Get("SES_TARE_ACT_DESCRIPCION")) + "%", 1026, "%"), ' ') ) || ( StringUtil.Like( A582TARE_ACT_DESCRIPCION, StringUtil.PadR( "%" + ((string)AV7WEBSESSION.Get("SES_TARE_ACT_DESCRIPCION")) + "%", 1026, "%"), ' ') ) )
+         if ( ( StringUtil.Like( A598TARE_DESCRIPCION, StringUtil.PadR( "%" + AV7WEBSESSION.Get("SES_TARE_ACT_DESCRIPCION") + "%", 1026, "%"), ' ') ) || ( StringUtil.Like( A582TARE_ACT_DESCRIPCION, StringUtil.PadR( "%" + AV7WEBSESSION.Get("SES_TARE_ACT_DESCRIPCION") + "%", 1026, "%"), ' ') ) )
          {
             // The session user check runs only after the text test, and it keeps a row only when
             // StrCmp returns 0.
-            if ( StringUtil.StrCmp(A131TARE_ACT_USUARIO, ((string)AV7WEBSESSION.Get("SES_TARE_ACT_USUARIO"))) == 0 )
+            if ( StringUtil.StrCmp(A131TARE_ACT_USUARIO, AV7WEBSESSION.Get("SES_TARE_ACT_USUARIO")) == 0 )
             {
                // A new event object is made for each kept row, so the entries in the list stay
                // separate.
@@ -167,7 +167,7 @@ public class dtp_act_cargar_actividades : GXProcedure
                Gxm1schedulerevents_items.gxTpr_Id = A584TARE_ACT_EVENTID;
                // Label from the task and activity ids: TARE_ID 15 and TARE_ACT_ID 3 give
                // "NRO:15-3". Str pads to a width of 10 and Trim strips the padding.
-               Gxm1schedulerevents_items.gxTpr_Name = "NRO:" + StringUtil.Trim( StringUtil.Str( (decimal)(A122TARE_ID), 10, 0)) + "-" + StringUtil.Trim( StringUtil.Str( (decimal)(A130TARE_ACT_ID), 10, 0));
+               Gxm1schedulerevents_items.gxTpr_Name = "NRO:" + StringUtil.Trim( StringUtil.Str( A122TARE_ID, 10, 0)) + "-" + StringUtil.Trim( StringUtil.Str( A130TARE_ACT_ID, 10, 0));
                Gxm1schedulerevents_items.gxTpr_Notes = "Tarea: " + A598TARE_DESCRIPCION + "<BR><BR> Actividad: " + StringUtil.Trim( A582TARE_ACT_DESCRIPCION);
                Gxm1schedulerevents_items.gxTpr_Link = "";
                Gxm1schedulerevents_items.gxTpr_Color = "#fff";
@@ -234,8 +234,8 @@ public class dtp_act_cargar_actividades : GXProcedure
       A127TARE_EST_REG = "";
       A133TARE_ACT_EST_REG = "";
       A131TARE_ACT_USUARIO = "";
-      A134TARE_ACT_HRA_FIN = (DateTime)(DateTime.MinValue);
-      A132TARE_ACT_HRA_INI = (DateTime)(DateTime.MinValue);
+      A134TARE_ACT_HRA_FIN = DateTime.MinValue;
+      A132TARE_ACT_HRA_INI = DateTime.MinValue;
       A582TARE_ACT_DESCRIPCION = "";
       A598TARE_DESCRIPCION = "";
       A584TARE_ACT_EVENTID = "";

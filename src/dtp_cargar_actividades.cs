@@ -21,8 +21,8 @@ namespace GeneXus.Programs
 		{
 			context = new GeneXus.Application.GxContext( );
 			DataStoreUtil.LoadDataStores( context);
-			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
-			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			dsAFPrivado = context.GetDataStore("AFPrivado");
+			dsDefault = context.GetDataStore("Default");
 			IsMain = true;
 			context.SetDefaultTheme("TemaAdminLTE");
 		}
@@ -31,8 +31,8 @@ namespace GeneXus.Programs
 		{
 			this.context = context;
 			IsMain = false;
-			dsAFPrivado = (IGxDataStore) context.GetDataStore("AFPrivado");
-			dsDefault = (IGxDataStore) context.GetDataStore("Default");
+			dsAFPrivado = context.GetDataStore("AFPrivado");
+			dsDefault = context.GetDataStore("Default");
 		}
 
 		public void release( )
@@ -115,8 +115,8 @@ namespace GeneXus.Programs
 					Gxm1schedulerevents_items.gxTpr_Link = "";
 					Gxm1schedulerevents_items.gxTpr_Color = "#3c763d";
 					Gxm1schedulerevents_items.gxTpr_Backgroundcolor = "#dff0d8";
-					Gxm1schedulerevents_items.gxTpr_Starttime = context.localUtil.YMDHMSToT( (short)(DateTimeUtil.Year( A38ActFch)), (short)(DateTimeUtil.Month( A38ActFch)), (short)(DateTimeUtil.Day( A38ActFch)), (short)(DateTimeUtil.Hour( A39ActHorIni)), (short)(DateTimeUtil.Minute( A39ActHorIni)), (short)(DateTimeUtil.Second( A39ActHorIni)));
-					Gxm1schedulerevents_items.gxTpr_Endtime = context.localUtil.YMDHMSToT( (short)(DateTimeUtil.Year( A38ActFch)), (short)(DateTimeUtil.Month( A38ActFch)), (short)(DateTimeUtil.Day( A38ActFch)), (short)(DateTimeUtil.Hour( A40ActHorFin)), (short)(DateTimeUtil.Minute( A40ActHorFin)), (short)(DateTimeUtil.Second( A40ActHorFin)));
+					Gxm1schedulerevents_items.gxTpr_Starttime = context.localUtil.YMDHMSToT( DateTimeUtil.Year( A38ActFch), DateTimeUtil.Month( A38ActFch), DateTimeUtil.Day( A38ActFch), DateTimeUtil.Hour( A39ActHorIni), DateTimeUtil.Minute( A39ActHorIni), DateTimeUtil.Second( A39ActHorIni));
+					Gxm1schedulerevents_items.gxTpr_Endtime = context.localUtil.YMDHMSToT( DateTimeUtil.Year( A38ActFch), DateTimeUtil.Month( A38ActFch), DateTimeUtil.Day( A38ActFch), DateTimeUtil.Hour( A40ActHorFin), DateTimeUtil.Minute( A40ActHorFin), DateTimeUtil.Second( A40ActHorFin));
 					Gxm1schedulerevents_items.gxTpr_Additionalinformation = "";
 				}
 				pr_default.readNext(0);
@@ -159,8 +159,8 @@ namespace GeneXus.Programs
 			A163ActEventId = "";
 			A162ActDes = "";
 			A215CActDes = "";
-			A40ActHorFin = (DateTime)(DateTime.MinValue);
-			A39ActHorIni = (DateTime)(DateTime.MinValue);
+			A40ActHorFin = DateTime.MinValue;
+			A39ActHorIni = DateTime.MinValue;
 			AV7WEBSESSION = context.GetSession();
 			Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
 			pr_default = new DataStoreProvider(context, new dtp_cargar_actividades__default(),

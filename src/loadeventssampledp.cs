@@ -186,8 +186,8 @@ namespace GeneXus.Programs
 			A127TARE_EST_REG = "";
 			A133TARE_ACT_EST_REG = "";
 			A131TARE_ACT_USUARIO = "";
-			A134TARE_ACT_HRA_FIN = (DateTime)(DateTime.MinValue);
-			A132TARE_ACT_HRA_INI = (DateTime)(DateTime.MinValue);
+			A134TARE_ACT_HRA_FIN = DateTime.MinValue;
+			A132TARE_ACT_HRA_INI = DateTime.MinValue;
 			A582TARE_ACT_DESCRIPCION = "";
 			A598TARE_DESCRIPCION = "";
 			A584TARE_ACT_EVENTID = "";

@@ -388,11 +388,11 @@ namespace GeneXus.Programs {
          AV15Cont = 1;
          while ( AV11fechaI <= AV12fechaF )
          {
-            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Id = "AS"+StringUtil.Trim( AV17CActCod)+StringUtil.Trim( AV18ResUseCod)+StringUtil.Trim( StringUtil.Str( (decimal)(AV15Cont), 4, 0));
-            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Name = "<span  style=\"color: #31708f;\"> NRO: "+StringUtil.Trim( AV17CActCod)+StringUtil.Trim( StringUtil.Str( (decimal)(AV15Cont), 4, 0))+"</span>";
+            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Id = "AS"+StringUtil.Trim( AV17CActCod)+StringUtil.Trim( AV18ResUseCod)+StringUtil.Trim( StringUtil.Str( AV15Cont, 4, 0));
+            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Name = "<span  style=\"color: #31708f;\"> NRO: "+StringUtil.Trim( AV17CActCod)+StringUtil.Trim( StringUtil.Str( AV15Cont, 4, 0))+"</span>";
             AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Link = "";
-            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Starttime = context.localUtil.YMDHMSToT( (int)(DateTimeUtil.Year( AV11fechaI)), (int)(DateTimeUtil.Month( AV11fechaI)), (int)(DateTimeUtil.Day( AV11fechaI)), 8, 30, 0);
-            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Endtime = context.localUtil.YMDHMSToT( (int)(DateTimeUtil.Year( AV11fechaI)), (int)(DateTimeUtil.Month( AV11fechaI)), (int)(DateTimeUtil.Day( AV11fechaI)), 18, 0, 0);
+            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Starttime = context.localUtil.YMDHMSToT( DateTimeUtil.Year( AV11fechaI), DateTimeUtil.Month( AV11fechaI), DateTimeUtil.Day( AV11fechaI), 8, 30, 0);
+            AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Endtime = context.localUtil.YMDHMSToT( DateTimeUtil.Year( AV11fechaI), DateTimeUtil.Month( AV11fechaI), DateTimeUtil.Day( AV11fechaI), 18, 0, 0);
             AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Color = "#31708f";
             AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Backgroundcolor = "#d9edf7";
             AV14SDT_TAREAS_POR_DIA_Item.gxTpr_Notes = "Tarea Asignada: "+AV16CActDes;
