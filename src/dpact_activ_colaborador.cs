@@ -126,9 +126,7 @@ namespace GeneXus.Programs
 			}
 			pr_default.close(0);
 			AV15GXV2 = 1;
-			GXt_objcol_SdtSDT_TAREAS_POR_DIA1 = AV14GXV1;
-			new pract_llenar_sdt_tareas_asignadas(context ).execute(  AV5dateFrom,  AV6dateTo, out  GXt_objcol_SdtSDT_TAREAS_POR_DIA1) ;
-			AV14GXV1 = GXt_objcol_SdtSDT_TAREAS_POR_DIA1;
+			new pract_llenar_sdt_tareas_asignadas(context ).execute(  AV5dateFrom,  AV6dateTo, out  AV14GXV1) ;
 			while ( AV15GXV2 <= AV14GXV1.Count )
 			{
 				AV8SDT_TAREAS_POR_DIA = AV14GXV1.Item(AV15GXV2);
@@ -164,7 +162,6 @@ namespace GeneXus.Programs
 
 		public override void initialize( )
 		{
-			scmdbuf = "";
 			P00082_A1CActCod = new string[] {""} ;
 			P00082_A34ActRegUseCod = new string[] {""} ;
 			P00082_A38ActFch = new DateTime[] {DateTime.MinValue} ;
@@ -187,7 +184,6 @@ namespace GeneXus.Programs
 			AV7WEBSESSION = context.GetSession();
 			Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
 			AV14GXV1 = new GXBaseCollection<SdtSDT_TAREAS_POR_DIA>( context, "SDT_TAREAS_POR_DIA", "Intranetu8");
-			GXt_objcol_SdtSDT_TAREAS_POR_DIA1 = new GXBaseCollection<SdtSDT_TAREAS_POR_DIA>( context, "SDT_TAREAS_POR_DIA", "Intranetu8");
 			AV8SDT_TAREAS_POR_DIA = new SdtSDT_TAREAS_POR_DIA(context);
 			pr_default = new DataStoreProvider(context, new dpact_activ_colaborador__default(),
 				new Object[][] {
@@ -202,7 +198,6 @@ namespace GeneXus.Programs
 
 		private int A33ActNro ;
 		private int AV15GXV2 ;
-		private string scmdbuf ;
 		private string A1CActCod ;
 		private DateTime A39ActHorIni ;
 		private DateTime A40ActHorFin ;
@@ -232,7 +227,6 @@ namespace GeneXus.Programs
 		private DateTime[] P00082_A40ActHorFin ;
 		private SdtSchedulerEvents aP2_Gxm2schedulerevents ;
 		private GXBaseCollection<SdtSDT_TAREAS_POR_DIA> AV14GXV1 ;
-		private GXBaseCollection<SdtSDT_TAREAS_POR_DIA> GXt_objcol_SdtSDT_TAREAS_POR_DIA1 ;
 		private SdtSDT_TAREAS_POR_DIA AV8SDT_TAREAS_POR_DIA ;
 		private SdtSchedulerEvents Gxm2schedulerevents ;
 		private SdtSchedulerEvents_event Gxm1schedulerevents_items ;

@@ -206,7 +206,6 @@ public class dtp_act_cargar_actividades : GXProcedure
    {
       // Resets every working field and buffer, so a reused instance starts each run empty.
       AV14TARE_ACT_EVENTID = "";
-      scmdbuf = "";
       // Each one-element array is a buffer that the cursor overwrites on every fetch. The order in
       // the provider list below binds each buffer to a query column, so reordering either side
       // mixes up the fields.
@@ -267,7 +266,6 @@ public class dtp_act_cargar_actividades : GXProcedure
    private long A71TABL_ID ;
    private long A130TARE_ACT_ID ;
    private long A122TARE_ID ;
-   private string scmdbuf ;
    private DateTime A134TARE_ACT_HRA_FIN ;
    private DateTime A132TARE_ACT_HRA_INI ;
    private DateTime AV12dateFrom ;

@@ -141,7 +141,6 @@ namespace GeneXus.Programs
 
 		public override void initialize( )
 		{
-			scmdbuf = "";
 			P00062_A1CActCod = new string[] {""} ;
 			P00062_A37ActUseCod = new string[] {""} ;
 			P00062_A38ActFch = new DateTime[] {DateTime.MinValue} ;
@@ -175,7 +174,6 @@ namespace GeneXus.Programs
 		}
 
 		private int A33ActNro ;
-		private string scmdbuf ;
 		private string A1CActCod ;
 		private DateTime A40ActHorFin ;
 		private DateTime A39ActHorIni ;

@@ -161,7 +161,6 @@ namespace GeneXus.Programs
 		public override void initialize( )
 		{
 			AV7TARE_ACT_EVENTID = "";
-			scmdbuf = "";
 			P00072_A127TARE_EST_REG = new string[] {""} ;
 			P00072_n127TARE_EST_REG = new bool[] {false} ;
 			P00072_A133TARE_ACT_EST_REG = new string[] {""} ;
@@ -210,7 +209,6 @@ namespace GeneXus.Programs
 		private long A71TABL_ID ;
 		private long A130TARE_ACT_ID ;
 		private long A122TARE_ID ;
-		private string scmdbuf ;
 		private DateTime A134TARE_ACT_HRA_FIN ;
 		private DateTime A132TARE_ACT_HRA_INI ;
 		private DateTime AV5dateFrom ;

@@ -141,7 +141,6 @@ namespace GeneXus.Programs {
       public override void initialize( )
       {
          AV14WEBSESSION = context.GetSession();
-         scmdbuf = "";
          P00142_A584TARE_ACT_EVENTID = new string[] {""} ;
          P00142_n584TARE_ACT_EVENTID = new bool[] {false} ;
          P00142_A71TABL_ID = new long[1] ;
@@ -164,7 +163,6 @@ namespace GeneXus.Programs {
       private long A71TABL_ID ;
       private long A122TARE_ID ;
       private long A130TARE_ACT_ID ;
-      private string scmdbuf ;
       private bool n584TARE_ACT_EVENTID ;
       private string AV8TARE_ACT_EVENTID ;
       private string AV9Tipo ;
@@ -405,7 +403,6 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         scmdbuf = "";
          P002E2_A7ResUseCod = new string[] {""} ;
          P002E2_A223CActFchLim = new DateTime[] {DateTime.MinValue} ;
          P002E2_A221CActFchIni = new DateTime[] {DateTime.MinValue} ;
@@ -444,7 +441,6 @@ namespace GeneXus.Programs {
       }
 
       private short AV15Cont ;
-      private string scmdbuf ;
       private string A1CActCod ;
       private string AV17CActCod ;
       private DateTime AV9dateFrom ;
@@ -654,8 +650,6 @@ namespace GeneXus.Programs {
       private DateTime AV3dateTo ;
       private IGxDataStore dsDefault ;
       private IGxDataStore dsAFPrivado ;
-      private DateTime aP0_dateFrom ;
-      private DateTime aP1_dateTo ;
       private Object[] args ;
       private SdtSchedulerEvents aP2_SchedulerEvents ;
       private SdtSchedulerEvents AV4SchedulerEvents ;
