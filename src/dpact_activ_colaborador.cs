@@ -103,8 +103,6 @@ namespace GeneXus.Programs
 				n215CActDes = P00082_n215CActDes[0];
 				A39ActHorIni = P00082_A39ActHorIni[0];
 				A40ActHorFin = P00082_A40ActHorFin[0];
-				A215CActDes = P00082_A215CActDes[0];
-				n215CActDes = P00082_n215CActDes[0];
 				if ( StringUtil.StrCmp(A34ActRegUseCod, AV7WEBSESSION.Get("SES_CODIGO_USUARIO_FIL")) == 0 )
 				{
 					if ( StringUtil.StrCmp(AV7WEBSESSION.Get("SES_TipoConsulta"), "") == 0 || StringUtil.StrCmp(AV7WEBSESSION.Get("SES_TipoConsulta"), "R") == 0 )

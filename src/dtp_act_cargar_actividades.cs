@@ -144,12 +144,6 @@ public class dtp_act_cargar_actividades : GXProcedure
          n541TABL_COLOR = P00052_n541TABL_COLOR[0];
          A130TARE_ACT_ID = P00052_A130TARE_ACT_ID[0];
          A122TARE_ID = P00052_A122TARE_ID[0];
-         A541TABL_COLOR = P00052_A541TABL_COLOR[0];
-         n541TABL_COLOR = P00052_n541TABL_COLOR[0];
-         A127TARE_EST_REG = P00052_A127TARE_EST_REG[0];
-         n127TARE_EST_REG = P00052_n127TARE_EST_REG[0];
-         A598TARE_DESCRIPCION = P00052_A598TARE_DESCRIPCION[0];
-         n598TARE_DESCRIPCION = P00052_n598TARE_DESCRIPCION[0];
          // Builds a contains-pattern from the session search text: "abc" becomes "%abc%", and PadR
          // then fills it with '%' up to 1026 characters. An empty search text gives only '%'
          // characters, so every row passes. A match on either the task text or the activity text

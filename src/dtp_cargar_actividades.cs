@@ -103,8 +103,6 @@ namespace GeneXus.Programs
 				n215CActDes = P00062_n215CActDes[0];
 				A40ActHorFin = P00062_A40ActHorFin[0];
 				A39ActHorIni = P00062_A39ActHorIni[0];
-				A215CActDes = P00062_A215CActDes[0];
-				n215CActDes = P00062_n215CActDes[0];
 				if ( StringUtil.StrCmp(A37ActUseCod, AV7WEBSESSION.Get("SES_CODIGO_USUARIO")) == 0 )
 				{
 					Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);

@@ -131,7 +131,7 @@ namespace GeneXus.Programs {
                      }
                   }
                }
-               if(true) break;
+               break;
             }
             pr_default.close(0);
          }
@@ -147,7 +147,6 @@ namespace GeneXus.Programs {
          P00142_A122TARE_ID = new long[1] ;
          P00142_A130TARE_ACT_ID = new long[1] ;
          A584TARE_ACT_EVENTID = "";
-         /* GeneXus formulas. */
          context.Gx_err = 0;
          pr_default = new DataStoreProvider(context, new prc_act_retornar_datos_actividad__default(),
             new Object[][] {
@@ -334,15 +333,6 @@ namespace GeneXus.Programs {
             n219CActFchFin = P002E2_n219CActFchFin[0];
             A224CActFchRepr = P002E2_A224CActFchRepr[0];
             n224CActFchRepr = P002E2_n224CActFchRepr[0];
-            A223CActFchLim = P002E2_A223CActFchLim[0];
-            A221CActFchIni = P002E2_A221CActFchIni[0];
-            n221CActFchIni = P002E2_n221CActFchIni[0];
-            A215CActDes = P002E2_A215CActDes[0];
-            n215CActDes = P002E2_n215CActDes[0];
-            A219CActFchFin = P002E2_A219CActFchFin[0];
-            n219CActFchFin = P002E2_n219CActFchFin[0];
-            A224CActFchRepr = P002E2_A224CActFchRepr[0];
-            n224CActFchRepr = P002E2_n224CActFchRepr[0];
             if ( StringUtil.StrCmp(A7ResUseCod, AV10WEBSESSION.Get("SES_CODIGO_USUARIO_FIL")) == 0 )
             {
                if ( ( StringUtil.StrCmp(AV10WEBSESSION.Get("SES_TipoConsulta"), "") == 0 ) || ( StringUtil.StrCmp(AV10WEBSESSION.Get("SES_TipoConsulta"), "A") == 0 ) )
@@ -428,7 +418,6 @@ namespace GeneXus.Programs {
          AV17CActCod = "";
          AV18ResUseCod = "";
          AV14SDT_TAREAS_POR_DIA_Item = new SdtSDT_TAREAS_POR_DIA(context);
-         /* GeneXus formulas. */
          context.Gx_err = 0;
          pr_default = new DataStoreProvider(context, new pract_llenar_sdt_tareas_asignadas__default(),
             new Object[][] {
