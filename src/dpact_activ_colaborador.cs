@@ -123,11 +123,11 @@ namespace GeneXus.Programs
 				pr_default.readNext(0);
 			}
 			pr_default.close(0);
-			AV15GXV2 = 1;
-			new pract_llenar_sdt_tareas_asignadas(context ).execute(  AV5dateFrom,  AV6dateTo, out  AV14GXV1) ;
-			while ( AV15GXV2 <= AV14GXV1.Count )
+			AV15Indice = 1;
+			new pract_llenar_sdt_tareas_asignadas(context ).execute(  AV5dateFrom,  AV6dateTo, out  AV14TareasAsignadas) ;
+			while ( AV15Indice <= AV14TareasAsignadas.Count )
 			{
-				AV8SDT_TAREAS_POR_DIA = AV14GXV1.Item(AV15GXV2);
+				AV8SDT_TAREAS_POR_DIA = AV14TareasAsignadas.Item(AV15Indice);
 				Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
 				Gxm2schedulerevents.gxTpr_Items.Add(Gxm1schedulerevents_items, 0);
 				Gxm1schedulerevents_items.gxTpr_Id = AV8SDT_TAREAS_POR_DIA.gxTpr_Id;
@@ -139,7 +139,7 @@ namespace GeneXus.Programs
 				Gxm1schedulerevents_items.gxTpr_Starttime = AV8SDT_TAREAS_POR_DIA.gxTpr_Starttime;
 				Gxm1schedulerevents_items.gxTpr_Endtime = AV8SDT_TAREAS_POR_DIA.gxTpr_Endtime;
 				Gxm1schedulerevents_items.gxTpr_Additionalinformation = "";
-				AV15GXV2 = AV15GXV2+1;
+				AV15Indice = AV15Indice+1;
 			}
 			cleanup();
 		}
@@ -181,7 +181,7 @@ namespace GeneXus.Programs
 			A40ActHorFin = DateTime.MinValue;
 			AV7WEBSESSION = context.GetSession();
 			Gxm1schedulerevents_items = new SdtSchedulerEvents_event(context);
-			AV14GXV1 = new GXBaseCollection<SdtSDT_TAREAS_POR_DIA>( context, "SDT_TAREAS_POR_DIA", "Intranetu8");
+			AV14TareasAsignadas = new GXBaseCollection<SdtSDT_TAREAS_POR_DIA>( context, "SDT_TAREAS_POR_DIA", "Intranetu8");
 			AV8SDT_TAREAS_POR_DIA = new SdtSDT_TAREAS_POR_DIA(context);
 			pr_default = new DataStoreProvider(context, new dpact_activ_colaborador__default(),
 				new Object[][] {
@@ -195,7 +195,7 @@ namespace GeneXus.Programs
 		}
 
 		private int A33ActNro ;
-		private int AV15GXV2 ;
+		private int AV15Indice ;
 		private string A1CActCod ;
 		private DateTime A39ActHorIni ;
 		private DateTime A40ActHorFin ;
@@ -224,7 +224,7 @@ namespace GeneXus.Programs
 		private DateTime[] P00082_A39ActHorIni ;
 		private DateTime[] P00082_A40ActHorFin ;
 		private SdtSchedulerEvents aP2_Gxm2schedulerevents ;
-		private GXBaseCollection<SdtSDT_TAREAS_POR_DIA> AV14GXV1 ;
+		private GXBaseCollection<SdtSDT_TAREAS_POR_DIA> AV14TareasAsignadas ;
 		private SdtSDT_TAREAS_POR_DIA AV8SDT_TAREAS_POR_DIA ;
 		private SdtSchedulerEvents Gxm2schedulerevents ;
 		private SdtSchedulerEvents_event Gxm1schedulerevents_items ;

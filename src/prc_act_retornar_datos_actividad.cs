@@ -356,7 +356,7 @@ namespace GeneXus.Programs {
                   AV16CActDes = A215CActDes;
                   AV17CActCod = A1CActCod;
                   AV18ResUseCod = A7ResUseCod;
-                  S111 ();
+                  AddOneEntryPerDay ();
                   if ( returnInSub )
                   {
                      pr_default.close(0);
@@ -371,7 +371,7 @@ namespace GeneXus.Programs {
          cleanup();
       }
 
-      protected void S111( )
+      protected void AddOneEntryPerDay( )
       {
          AV15Cont = 1;
          while ( AV11fechaI <= AV12fechaF )
