@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Intranet.Tests
 {
-   // J1 recorded activities, J2 a collaborator's calendar, J3 assigned tasks.
+   // Recorded activities, a collaborator's calendar and assigned tasks.
    public class ActivityTests : Intranet
    {
       private static readonly DateTime December2 = new DateTime(2026, 12, 2);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Intranet.Tests
 {
-   // J4, J5 and J7: the task activities of one table and user; J6: the ids of an activity by its event id.
+   // The task activities of one table and user, and the ids of an activity by its event id.
    public class TaskActivityTests : Intranet
    {
       private DateTime from = new DateTime(2026, 12, 1);
